@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ActionKeyPair {
+	public string key;
+	public string value;
+}

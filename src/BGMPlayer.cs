@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class BGMPlayer : Inutil.Singleton<BGMPlayer> {
+	public AudioSource bgmSource;
+}

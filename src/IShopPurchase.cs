@@ -1,0 +1,7 @@
+public interface IShopPurchase {
+	bool CanBuyKey(string key, int level);
+	void BuyKey(string key, int level);
+	int PriceForKey(string key, int level);
+	void StartTransaction();
+	void EndTransaction();
+}

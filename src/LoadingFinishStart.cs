@@ -1,0 +1,2 @@
+public class LoadingFinishStart : GameEvent {
+}
