@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +13,14 @@ using Xunit;
 public abstract class SceneTest {
 	protected DemoScene scene;
 
+	protected static string SaveFile {
+		get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); }
+	}
+
 	protected SceneTest() {
 		Host.Clear();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "potion-tests");
+		File.Delete(SaveFile);
 		PlayerPrefs.DeleteAll();
 	}
 
@@ -27,5 +34,34 @@ public abstract class SceneTest {
 
 	protected static T[] All<T>() where T : Object {
 		return Object.FindObjectsOfType<T>();
+	}
+
+	protected static MapVenue Venue(int index) {
+		return All<MapVenue>().Single(venue => venue.venueIndex == index);
+	}
+
+	protected static MapVenueLabel Label(int index) {
+		return All<MapVenueLabel>().Single(label => label.mapVenue.venueIndex == index);
+	}
+
+	protected static Animator LabelAnimator(int index) {
+		return Label(index).GetComponent<Animator>();
+	}
+
+	/// <summary>
+	/// The keys of the tutorial conditions fired from now on.
+	/// </summary>
+	protected static List<string> Conditions() {
+		List<string> keys = new List<string>();
+		EventManager.Instance.AddListener<TutorialConditionEvent>(condition => keys.Add(condition.key));
+		return keys;
+	}
+
+	protected static void Tutorial(string eventKey, params string[] keysAndValues) {
+		TutorialActionEvent action = new TutorialActionEvent { eventKey = eventKey };
+		for (int i = 0; i < keysAndValues.Length; i += 2) {
+			action.table.Add(new ActionKeyPair { key = keysAndValues[i], value = keysAndValues[i + 1] });
+		}
+		EventManager.Instance.TriggerEvent(action);
 	}
 }
