@@ -157,7 +157,9 @@ public class DemoScene {
 		Text title = MakeText("Title", row.transform, typeof(Outline), typeof(LocalizedText));
 		Set(shopItem, "titleText", title);
 		Set(shopItem, "localizedTitleText", title.GetComponent<LocalizedText>());
-		Set(shopItem, "newText", MakeText("New", row.transform));
+		Text newText = MakeText("New", row.transform);
+		newText.gameObject.SetActive(false);
+		Set(shopItem, "newText", newText);
 		foreach (string image in new string[] { "buyIndicator", "expandSign", "backgroundImage", "ratingFill", "ratingBg" }) {
 			Set(shopItem, image, Add<Image>(image, row.transform));
 		}

@@ -104,9 +104,7 @@ public class MapTests : SceneTest {
 		PlayerPrefs.SetInt("VENUES_UNLOCKED", 1);
 		PlayerPrefs.SetInt("COINS", 2000);
 		Load();
-		scene.frameManager.ShowFrame(scene.shopFrame);
-		scene.shopFrame.SetCategory(ShopItemCategory.Venues, 0);
-		Program.RunFrames(1.1f);
+		OpenShop(ShopItemCategory.Venues, 0);
 
 		scene.upgradePanel.DidPressBuy();
 

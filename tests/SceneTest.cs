@@ -22,6 +22,7 @@ public abstract class SceneTest {
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "potion-tests");
 		File.Delete(SaveFile);
 		PlayerPrefs.DeleteAll();
+		ShopDisplayData.Instance.shownItems.Clear();
 	}
 
 	/// <summary>
@@ -30,6 +31,20 @@ public abstract class SceneTest {
 	protected void Load() {
 		scene = DemoScene.Build();
 		Program.RunFrames(1.1f);
+	}
+
+	protected void OpenShop(ShopItemCategory category, int index) {
+		scene.frameManager.ShowFrame(scene.shopFrame);
+		scene.shopFrame.SetCategory(category, index);
+		Program.RunFrames(1.1f);
+	}
+
+	protected ShopItem Row(string key) {
+		return scene.shopPanel.GetComponentsInChildren<ShopItem>().Single(row => row.key == key);
+	}
+
+	protected string[] Rows() {
+		return scene.shopPanel.GetComponentsInChildren<ShopItem>().Select(row => row.key).ToArray();
 	}
 
 	protected static T[] All<T>() where T : Object {
