@@ -23,7 +23,6 @@ public static class Program {
 		PlayerPrefs.SetInt("COINS", 1000);
 		PlayerPrefs.SetInt("VENUES_UNLOCKED", 1);
 		PlayerPrefs.SetInt("VENUE0_DAYS", 31);
-		PlayerPrefs.SetInt("SHOW_LEVEL_AD", 1);
 
 		DemoScene scene = DemoScene.Build();
 		bool loaded = false;
