@@ -14,8 +14,8 @@ public static class Program {
 		}
 	}
 
-	static string Rows(DemoScene scene) {
-		return string.Join(", ", scene.shopPanel.GetComponentsInChildren<ShopItem>().Select(row => row.key));
+	public static string[] Rows(DemoScene scene) {
+		return scene.shopPanel.GetComponentsInChildren<ShopItem>().Select(row => row.key).ToArray();
 	}
 
 	public static int Main() {
@@ -48,12 +48,12 @@ public static class Program {
 		scene.frameManager.ShowFrame(scene.shopFrame);
 		scene.shopFrame.SetCategory(ShopItemCategory.Items, -1);
 		RunFrames(1.2f);
-		Console.WriteLine("shop on Items: top frame " + scene.frameManager.CurrentFrame.Identifier + ", rows " + Rows(scene));
+		Console.WriteLine("shop on Items: top frame " + scene.frameManager.CurrentFrame.Identifier + ", rows " + string.Join(", ", Rows(scene)));
 
 		ShopItem group = scene.shopPanel.GetComponentsInChildren<ShopItem>().First(row => row.type == ShopItem.ShopItemType.Multiple);
 		group.DidPressExpandButton();
 		RunFrames(0.5f);
-		Console.WriteLine("expand " + group.key + ": rows " + Rows(scene));
+		Console.WriteLine("expand " + group.key + ": rows " + string.Join(", ", Rows(scene)));
 
 		ShopItem item = group.expansionChildren[0];
 		item.DidPressExpandButton();

@@ -44,7 +44,7 @@ public abstract class SceneTest {
 	}
 
 	protected string[] Rows() {
-		return scene.shopPanel.GetComponentsInChildren<ShopItem>().Select(row => row.key).ToArray();
+		return Program.Rows(scene);
 	}
 
 	protected static T[] All<T>() where T : Object {
