@@ -85,6 +85,8 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
 
     void OnDisable()
     {
+        // Deactivating stops the delayed load, so its handle is cleared for the next load.
+        loadedRoutine = null;
         if (Inutil.Singleton<EventManager>.Instance != null) Inutil.Singleton<EventManager>.Instance.RemoveListener<TutorialActionEvent>(DidLoadTutorialEvent);
     }
 

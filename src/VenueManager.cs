@@ -23,6 +23,8 @@ public class VenueManager : MonoBehaviour, IFrameLoad
 
 	public Transform particlePlacement;
 
+	private GameObject particles;
+
 	//Methods
 
 	void Awake() {
@@ -32,8 +34,13 @@ public class VenueManager : MonoBehaviour, IFrameLoad
 	public void SetVenue(VenueData data) {
 		backgroundImage.sprite = AssetLoader.Instance.ObjectForKey<Sprite>(data.background.assetName, typeof(Sprite));
 
+		// The particles of an earlier call are replaced, not piled up.
+		if (particles != null) {
+			Destroy(particles);
+		}
+
 		if (data.backgroundParticles != null) {
-			GameObject particles = GameObject.Instantiate(data.backgroundParticles);
+			particles = GameObject.Instantiate(data.backgroundParticles);
 			particles.transform.SetParent(particlePlacement);
 			particles.transform.localPosition = Vector3.zero;
 
@@ -135,10 +142,9 @@ public class VenueManager : MonoBehaviour, IFrameLoad
 		//upgrade bundles
 		
 		int currentVenueIndex = PlayerData.Instance.LevelForKey("VENUE_ACTIVE");
+		list.Add(venueList.GetVenueForIndex(currentVenueIndex).background.assetBundleName);
 
 		if (PlayerData.Instance.GetCurrentVenue() < 4) {
-			list.Add(venueList.GetVenueForIndex(currentVenueIndex).background.assetBundleName);
-			
 			int durationKey = PlayerData.Instance.LevelForKey("DURATION_VENUE" + currentVenueIndex);
 			int patienceKey = PlayerData.Instance.LevelForKey("PATIENCE_VENUE" + currentVenueIndex);
 			int tipsKey = PlayerData.Instance.LevelForKey("TIP_VENUE" + currentVenueIndex);

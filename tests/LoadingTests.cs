@@ -60,6 +60,7 @@ public class LoadingTests : SceneTest {
 
 		scene.venueManager.Load();
 		Assert.Equal(placed, scene.venueManager.transform.childCount);
+		Assert.Equal(1, scene.venueManager.particlePlacement.childCount);
 
 		PlayerPrefs.SetInt("TIP_VENUE0", 1);
 		Assert.Contains("venue0_tips", scene.venueManager.AssetsToLoad());
@@ -73,6 +74,16 @@ public class LoadingTests : SceneTest {
 		PlayerPrefs.SetInt("TIP_VENUE0", 0);
 		scene.venueManager.Load();
 		Assert.Equal(placed + 1, scene.venueManager.transform.childCount);
+	}
+
+	[Fact]
+	public void VenueManagerListsTheBackgroundOfAVenueWithoutDecorations() {
+		Load();
+		VenueList venues = scene.map.venueList;
+		venues.venues = venues.venues.Concat(Enumerable.Repeat(venues.venues[1], 3)).ToArray();
+		PlayerPrefs.SetInt("VENUE_ACTIVE", 4);
+
+		Assert.Equal(new[] { "venue1" }, scene.venueManager.AssetsToLoad());
 	}
 
 	[Fact]

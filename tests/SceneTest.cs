@@ -20,6 +20,7 @@ public abstract class SceneTest {
 	protected SceneTest() {
 		Host.Clear();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "potion-tests");
+		Directory.CreateDirectory(Application.persistentDataPath);
 		File.Delete(SaveFile);
 		PlayerPrefs.DeleteAll();
 		ShopDisplayData.Instance.shownItems.Clear();

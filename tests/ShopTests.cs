@@ -35,6 +35,19 @@ public class ShopTests : SceneTest {
 	}
 
 	[Fact]
+	public void ShopClosedDuringItsLoadLoadsWhenOpenedAgain() {
+		Load();
+		scene.frameManager.ShowFrame(scene.shopFrame);
+		scene.shopFrame.SetCategory(ShopItemCategory.Items, -1);
+		scene.shopFrame.DidPressBack();
+		Program.RunFrames(1.1f);
+
+		OpenShop(ShopItemCategory.Items, -1);
+		Assert.Equal(new[] { "DECOR_VENUE0", "DECOR_VENUE1", "TABLE_LEVEL" }, Rows());
+		Assert.True(scene.shopPanel.transform.Find("SwitchTab").GetComponent<Button>().interactable);
+	}
+
+	[Fact]
 	public void SwitchCategoryClearsTheRowsAndLoadsTheOtherList() {
 		Load();
 		OpenShop(ShopItemCategory.Items, -1);
