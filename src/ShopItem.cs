@@ -229,7 +229,7 @@ public class ShopItem : MonoBehaviour
         {
             currentItem.DidSelect();
             // For example, key "x" fires "DID_SELECT_x".
-            Inutil.Singleton<EventManager>.Instance.TriggerEvent(new TutorialConditionEvent("DID_SELECT_" + item.key));
+            EventManager.Instance.TriggerEvent(new TutorialConditionEvent("DID_SELECT_" + item.key));
         }
     }
 

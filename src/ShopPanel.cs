@@ -80,14 +80,14 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
 
     void OnEnable()
     {
-        Inutil.Singleton<EventManager>.Instance.AddListener<TutorialActionEvent>(DidLoadTutorialEvent);
+        EventManager.Instance.AddListener<TutorialActionEvent>(DidLoadTutorialEvent);
     }
 
     void OnDisable()
     {
         // Deactivating stops the delayed load, so its handle is cleared for the next load.
         loadedRoutine = null;
-        if (Inutil.Singleton<EventManager>.Instance != null) Inutil.Singleton<EventManager>.Instance.RemoveListener<TutorialActionEvent>(DidLoadTutorialEvent);
+        if (EventManager.Instance != null) EventManager.Instance.RemoveListener<TutorialActionEvent>(DidLoadTutorialEvent);
     }
 
     public void RefreshPanel()
@@ -279,7 +279,7 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
         }
         StopIndicator();
 
-        Inutil.Singleton<EventManager>.Instance.TriggerEvent(new TutorialConditionEvent("DID_LOAD_SHOP_ITEMS"));
+        EventManager.Instance.TriggerEvent(new TutorialConditionEvent("DID_LOAD_SHOP_ITEMS"));
     }
 
     ShopItem LoadShopItem(string key)
@@ -357,8 +357,8 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
         PlayerData.Instance.SetKeyValue(key, level);
         item.OnBuy(level);
         // Refreshes currency displays after spending.
-        Inutil.Singleton<EventManager>.Instance.TriggerEvent(new RefreshCurrencyEvent());
-        Inutil.Singleton<EventManager>.Instance.TriggerEvent(new TutorialConditionEvent("DID_BUY_" + key));
+        EventManager.Instance.TriggerEvent(new RefreshCurrencyEvent());
+        EventManager.Instance.TriggerEvent(new TutorialConditionEvent("DID_BUY_" + key));
     }
 
     int IShopPurchase.PriceForKey(string key, int level)
@@ -369,7 +369,7 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
 
     void IShopPurchase.StartTransaction()
     {
-        Inutil.Singleton<EventManager>.Instance.TriggerEvent(new TutorialConditionEvent("SHOP_START_TRANSACTION"));
+        EventManager.Instance.TriggerEvent(new TutorialConditionEvent("SHOP_START_TRANSACTION"));
     }
 
     void IShopPurchase.EndTransaction()
@@ -379,7 +379,7 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
         // Saves player data before the rows are redrawn.
         PlayerManager.Instance.Save();
         RefreshStoreItems();
-        Inutil.Singleton<EventManager>.Instance.TriggerEvent(new TutorialConditionEvent("SHOP_END_TRANSACTION"));
+        EventManager.Instance.TriggerEvent(new TutorialConditionEvent("SHOP_END_TRANSACTION"));
     }
 
     ShopItem IShopItemGroupSource.ItemForKey(string key)

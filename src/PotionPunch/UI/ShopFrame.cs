@@ -13,12 +13,12 @@ namespace PotionPunch.UI
         /// </summary>
         public void OnEnable()
         {
-            if (Inutil.Singleton<EventManager>.Instance != null) Inutil.Singleton<EventManager>.Instance.AddListener<TutorialActionEvent>(TutorialEventReceived);
+            if (EventManager.Instance != null) EventManager.Instance.AddListener<TutorialActionEvent>(TutorialEventReceived);
         }
 
         public void OnDisable()
         {
-            if (Inutil.Singleton<EventManager>.Instance != null) Inutil.Singleton<EventManager>.Instance.RemoveListener<TutorialActionEvent>(TutorialEventReceived);
+            if (EventManager.Instance != null) EventManager.Instance.RemoveListener<TutorialActionEvent>(TutorialEventReceived);
         }
 
         public void TutorialEventReceived(TutorialActionEvent tutorialEvent)
@@ -56,7 +56,7 @@ namespace PotionPunch.UI
 
 			// The tutorial waits on this condition. It is fired after the frame and blur are
 			// hidden.
-			Inutil.Singleton<EventManager>.Instance.TriggerEvent(new TutorialConditionEvent("DID_PRESS_SHOP_BACK"));
+			EventManager.Instance.TriggerEvent(new TutorialConditionEvent("DID_PRESS_SHOP_BACK"));
 		}
 
         //Called By Top Coins Button
@@ -67,7 +67,7 @@ namespace PotionPunch.UI
             PPFrameManager.Instance.ShowInAppCoins();
 
 			// Only the coins path reports a tutorial condition. The gems path does not.
-			Inutil.Singleton<EventManager>.Instance.TriggerEvent(new TutorialConditionEvent("DID_PRESS_SHOP_INAPP"));
+			EventManager.Instance.TriggerEvent(new TutorialConditionEvent("DID_PRESS_SHOP_INAPP"));
         }
 
         //Called By Top Gems Button
