@@ -170,8 +170,8 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 		GenericButton button = this.GetComponent<GenericButton>();
 		button.category = "MAP_VENUE_" + data.unlockKey;
 
-		this.GetComponent<BoxCollider2D>().offset = (data.colliderOffset);
-		this.GetComponent<BoxCollider2D>().size = (data.colliderSize);
+		this.GetComponent<BoxCollider2D>().offset = data.colliderOffset;
+		this.GetComponent<BoxCollider2D>().size = data.colliderSize;
 
 		// The sprite arrives through DidLoadSprite. data is already assigned above, so the
 		// callback can read it.
@@ -179,7 +179,7 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 
 		this.transform.localPosition = data.position;
 
-		GameObject labelObject = (GameObject)GameObject.Instantiate(mapVenuePrefab);
+		GameObject labelObject = GameObject.Instantiate(mapVenuePrefab);
 
 		label = labelObject.GetComponent<MapVenueLabel>();
 		label.mapVenue = this;
@@ -244,7 +244,7 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 			float coins = PlayerData.Instance.CurrentCoins - PlayerData.Instance.FloatForKey("PREVIOUS_DAY_COINS");
 			CurrencyValueCount valueCount = PPCurrencySpawner.CoinCountForValue((int)coins);
 
-			spawner.SpawnItem(base.gameObject.transform.position, PlayerData.Instance.FloatForKey("PREVIOUS_DAY_COINS"), valueCount, CurrencyType.Coin, 1);
+			spawner.SpawnItem(this.transform.position, PlayerData.Instance.FloatForKey("PREVIOUS_DAY_COINS"), valueCount, CurrencyType.Coin, 1);
 
 			// The baseline is moved and saved so the same coins are not animated again.
 			PlayerData.Instance.SetFloatValue("PREVIOUS_DAY_COINS", PlayerData.Instance.CurrentCoins);

@@ -25,8 +25,7 @@ public class ShineAnimatorUI : MonoBehaviour
         // Repeat wraps the phase into [0,1) so the curve loops. At speed 1 a cycle takes one
         // second, at speed 2 half a second.
         currentValue = Mathf.Repeat(currentValue + Time.deltaTime * speed, 1f);
-        float material = shineCurve.Evaluate(currentValue);
-        shineMaterial.SetFloat(propertyName, material);
+        shineMaterial.SetFloat(propertyName, shineCurve.Evaluate(currentValue));
     }
 
 }

@@ -22,12 +22,12 @@ public class ShopItem : MonoBehaviour
     }
 
     public ShopItemType type;
-    [SerializeField] UnityEngine.UI.Text titleText;
+    [SerializeField] Text titleText;
     [SerializeField] SmartLocalization.Editor.LocalizedText localizedTitleText;
-    [SerializeField] UnityEngine.UI.Text newText;
-    [SerializeField] UnityEngine.UI.Image buyIndicator;
-    [SerializeField] UnityEngine.UI.Image expandSign;
-    [SerializeField] UnityEngine.UI.Image backgroundImage;
+    [SerializeField] Text newText;
+    [SerializeField] Image buyIndicator;
+    [SerializeField] Image expandSign;
+    [SerializeField] Image backgroundImage;
     [SerializeField] Image ratingFill;
     [SerializeField] Image ratingBg;
     [SerializeField] Button button;
@@ -288,7 +288,6 @@ public class ShopItem : MonoBehaviour
 
     void UpdateFrameSize()
     {
-        RectTransform parentRect = transform as RectTransform;
         // Indents the left edge by level, for example 66 at level 2.
         transformRect.offsetMin = new Vector2(ChildOffsetPerLevel * _childLevel, transformRect.offsetMin.y);
         // Starts one full width to the left so AnimateIn can slide the row in.
@@ -314,7 +313,7 @@ public class ShopItem : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         // The target x is half the indent per level, for example 33 at level 2.
-        Vector2 targetVector = Vector2.zero + new Vector2(ChildOffsetPerLevel * 0.5f, 0) * _childLevel;
+        Vector2 targetVector = new Vector2(ChildOffsetPerLevel * 0.5f, 0) * _childLevel;
         while (Vector2.Distance(transformRect.anchoredPosition, targetVector) > 0.2f)
         {
             // Each frame covers 60% of the remaining distance. Within 0.2 units the loop stops and

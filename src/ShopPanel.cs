@@ -395,8 +395,7 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
         {
             activeCount--;
             items.Remove(item.key);
-            GameObject go = item.gameObject;
-            Destroy(go);
+            Destroy(item.gameObject);
             UpdateGridSize();
         }
     }
