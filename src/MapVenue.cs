@@ -23,9 +23,9 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 
 	public int venueIndex;
 
-	private string venueValueString;
+	private string venueShownKey;
 
-	private string venueBoostString;
+	private string venueBoostKey;
 
 	public ParticleSystem particleSystem;
 
@@ -52,7 +52,7 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 	/// Callback of LoadAssetBundle. It reads the sprite named in the stored data, so data must be
 	/// set before the load starts.
 	/// </summary>
-	void DidLoadSprite(string spritename) {
+	void DidLoadSprite(string bundleName) {
 		if (spriter != null) {
 			spriter.sprite = AssetLoader.Instance.ObjectForKey<Sprite>(data.spriteDetail.assetName, typeof(Sprite));
 		}
@@ -75,7 +75,7 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 	void DidFinishLoading(LoadingFinishEnd end) {
 			
 		// Sets the label state again after loading ends, using the same rules as LoadVenueData.
-		int isShown = PlayerData.Instance.LevelForKey(venueValueString);
+		int isShown = PlayerData.Instance.LevelForKey(venueShownKey);
 		bool enoughDays = HasEnoughDays(data.venueValue);
 		
 		label.gameObject.SetActive(true);
@@ -86,7 +86,7 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 			label.GetComponent<Animator>().SetBool("ShowProgress", true);
 			// With no boosts left, the boost offer is shown. Otherwise the boosted badge replaces
 			// the name.
-			if (PlayerData.Instance.LevelForKey(venueBoostString) == 0) {
+			if (PlayerData.Instance.LevelForKey(venueBoostKey) == 0) {
 				label.GetComponent<Animator>().SetBool("ShowBoost", true);
 			}
 			else {
@@ -96,7 +96,7 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 		}
 		// The shown flag is written once, the first time the venue has enough days.
 		if (isShown == 0 && enoughDays) {
-			PlayerData.Instance.SetKeyValue(venueValueString, 1);
+			PlayerData.Instance.SetKeyValue(venueShownKey, 1);
 		}
 	}
 
@@ -110,12 +110,12 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 	}
 
 	void DidBoostVenue(VenueBoostedEvent boostEvent) {
-		if (PlayerData.Instance.LevelForKey(venueBoostString) > 0) {
+		if (PlayerData.Instance.LevelForKey(venueBoostKey) > 0) {
 			label.GetComponent<Animator>().SetBool("ShowBoost", false);
 			label.GetComponent<Animator>().SetBool("ShowName", false);
 			label.GetComponent<Animator>().SetBool("ShowBoosted", true);
 			
-			label.SetBoostQuantity(PlayerData.Instance.LevelForKey(venueBoostString));
+			label.SetBoostQuantity(PlayerData.Instance.LevelForKey(venueBoostKey));
 		}
 	}
 
@@ -164,8 +164,8 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 		this.venueIndex = data.venueValue;
 
 		// Per-venue keys. For example, venue 2 uses "VENUE2_ISSHOWN" and "VENUE2_BOOSTS_LEFT".
-		this.venueValueString = "VENUE" + data.venueValue + "_ISSHOWN";
-		this.venueBoostString = "VENUE" + data.venueValue + "_BOOSTS_LEFT";
+		this.venueShownKey = "VENUE" + data.venueValue + "_ISSHOWN";
+		this.venueBoostKey = "VENUE" + data.venueValue + "_BOOSTS_LEFT";
 
 		GenericButton button = this.GetComponent<GenericButton>();
 		button.category = "MAP_VENUE_" + data.unlockKey;
@@ -201,7 +201,7 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 
 		labelObject.transform.position = data.labelPos;
 
-		label.SetBoostQuantity(PlayerData.Instance.LevelForKey(venueBoostString));
+		label.SetBoostQuantity(PlayerData.Instance.LevelForKey(venueBoostKey));
 
 
 		//hack to keep the locks hidden by default
@@ -217,7 +217,7 @@ public class MapVenue : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
 		if (PlayerData.Instance.LevelForKey("VENUES_UNLOCKED") > data.venueValue) {
 			progress = 0;
 			label.GetComponent<Animator>().SetBool("ShowProgress", true);
-			if (PlayerData.Instance.LevelForKey(venueBoostString) == 0) {
+			if (PlayerData.Instance.LevelForKey(venueBoostKey) == 0) {
 				label.GetComponent<Animator>().SetBool("ShowBoost", true);
 			}
 			else {

@@ -45,7 +45,7 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
     List<string> filterList;
 
     Coroutine loadedRoutine;
-    int itemSelected;
+    int selectedIndex;
 
     void Awake()
     {
@@ -195,7 +195,7 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
         category = newCategory;
         // Index of the group to auto-expand after loading, counted over the full unfiltered group
         // list.
-        itemSelected = index;
+        selectedIndex = index;
 
         if (category == ShopItemCategory.Items)
         {
@@ -243,9 +243,9 @@ public class ShopPanel : IndicatorLoad, IShopItemSelect, IShopItemGroupSource, I
         {
             string key = currentList.upgradeGroups[i].key;
             ShopUpgradeItemGroup itemGroup = currentList.GroupForKey(key);
-            // If the group at itemSelected is skipped below, items has no entry for it, the
+            // If the group at selectedIndex is skipped below, items has no entry for it, the
             // Hashtable returns null, and nothing expands.
-            if (i == itemSelected)
+            if (i == selectedIndex)
             {
                 selectedKey = itemGroup.key;
             }

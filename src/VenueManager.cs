@@ -44,16 +44,16 @@ public class VenueManager : MonoBehaviour, IFrameLoad
 			particles.transform.SetParent(particlePlacement);
 			particles.transform.localPosition = Vector3.zero;
 
-			ParticleSystemRenderer psList = particles.GetComponent<ParticleSystem>().GetComponent<ParticleSystemRenderer>();
+			ParticleSystemRenderer particleRenderer = particles.GetComponent<ParticleSystem>().GetComponent<ParticleSystemRenderer>();
 			// At -480 the particles draw above the background (-500) and above decorations whose
 			// drawOrder is under 20.
-			psList.sortingOrder = -480;
+			particleRenderer.sortingOrder = -480;
 
 			// Only direct children are adjusted, and each one must carry a ParticleSystem or
 			// GetComponent returns null here.
 			foreach(Transform child in particles.transform) {
-				psList = child.GetComponent<ParticleSystem>().GetComponent<ParticleSystemRenderer>();
-				psList.sortingOrder = -480;
+				particleRenderer = child.GetComponent<ParticleSystem>().GetComponent<ParticleSystemRenderer>();
+				particleRenderer.sortingOrder = -480;
 			}
 		}
 
@@ -68,10 +68,10 @@ public class VenueManager : MonoBehaviour, IFrameLoad
 
 	public void Load() {
 		int currentVenueIndex = PlayerData.Instance.LevelForKey("VENUE_ACTIVE");
-		int durationKey = PlayerData.Instance.LevelForKey("DURATION_VENUE" + currentVenueIndex);
-		int patienceKey = PlayerData.Instance.LevelForKey("PATIENCE_VENUE" + currentVenueIndex);
-		int tipsKey = PlayerData.Instance.LevelForKey("TIP_VENUE" + currentVenueIndex);
-		int arrivalKey = PlayerData.Instance.LevelForKey("ARRIVAL_VENUE" + currentVenueIndex);
+		int durationLevel = PlayerData.Instance.LevelForKey("DURATION_VENUE" + currentVenueIndex);
+		int patienceLevel = PlayerData.Instance.LevelForKey("PATIENCE_VENUE" + currentVenueIndex);
+		int tipsLevel = PlayerData.Instance.LevelForKey("TIP_VENUE" + currentVenueIndex);
+		int arrivalLevel = PlayerData.Instance.LevelForKey("ARRIVAL_VENUE" + currentVenueIndex);
 		
 		// Decorations are placed only when GetCurrentVenue() is under 4.
 		if (PlayerData.Instance.GetCurrentVenue() < 4) {
@@ -80,10 +80,10 @@ public class VenueManager : MonoBehaviour, IFrameLoad
 			
 			// These key names must match the category keys in upgradeList, e.g. "tip2" for venue
 			// 2.
-			table.Add("arrival" + currentVenueIndex, arrivalKey);
-			table.Add("duration" + currentVenueIndex, durationKey);
-			table.Add("patience" + currentVenueIndex, patienceKey);
-			table.Add("tip" + currentVenueIndex, tipsKey);
+			table.Add("arrival" + currentVenueIndex, arrivalLevel);
+			table.Add("duration" + currentVenueIndex, durationLevel);
+			table.Add("patience" + currentVenueIndex, patienceLevel);
+			table.Add("tip" + currentVenueIndex, tipsLevel);
 			
 			foreach (string key in table.Keys) {
 				int value = (int)table[key];
@@ -145,17 +145,17 @@ public class VenueManager : MonoBehaviour, IFrameLoad
 		list.Add(venueList.GetVenueForIndex(currentVenueIndex).background.assetBundleName);
 
 		if (PlayerData.Instance.GetCurrentVenue() < 4) {
-			int durationKey = PlayerData.Instance.LevelForKey("DURATION_VENUE" + currentVenueIndex);
-			int patienceKey = PlayerData.Instance.LevelForKey("PATIENCE_VENUE" + currentVenueIndex);
-			int tipsKey = PlayerData.Instance.LevelForKey("TIP_VENUE" + currentVenueIndex);
-			int arrivalKey = PlayerData.Instance.LevelForKey("ARRIVAL_VENUE" + currentVenueIndex);
+			int durationLevel = PlayerData.Instance.LevelForKey("DURATION_VENUE" + currentVenueIndex);
+			int patienceLevel = PlayerData.Instance.LevelForKey("PATIENCE_VENUE" + currentVenueIndex);
+			int tipsLevel = PlayerData.Instance.LevelForKey("TIP_VENUE" + currentVenueIndex);
+			int arrivalLevel = PlayerData.Instance.LevelForKey("ARRIVAL_VENUE" + currentVenueIndex);
 
 			Hashtable table = new Hashtable();
 
-			table.Add("arrival" + currentVenueIndex, arrivalKey);
-			table.Add("duration" + currentVenueIndex, durationKey);
-			table.Add("patience" + currentVenueIndex, patienceKey);
-			table.Add("tip" + currentVenueIndex, tipsKey);
+			table.Add("arrival" + currentVenueIndex, arrivalLevel);
+			table.Add("duration" + currentVenueIndex, durationLevel);
+			table.Add("patience" + currentVenueIndex, patienceLevel);
+			table.Add("tip" + currentVenueIndex, tipsLevel);
 
 			foreach (string key in table.Keys) {
 				int value = (int)table[key];
